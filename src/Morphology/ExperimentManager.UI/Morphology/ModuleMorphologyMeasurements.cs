@@ -299,6 +299,7 @@ namespace Melbelor.ZAF.Morphology.UI
                     UpdateButtonStates();
                     UpdateShapesInShapeDefinitionControl();
                     break;
+                case ApplicationEvent.NZEApplicationEventTrialsRemoved:
                 case ApplicationEvent.NZEApplicationEventTrialAdded:
                     UpdateButtonStates();                    
                     UpdateShapesInShapeDefinitionControl();
@@ -537,7 +538,7 @@ namespace Melbelor.ZAF.Morphology.UI
                 if (subject.Measurements.Count == 0)
                 {
                     bool bSubjectHasIndependentVariableValue = false;
-                    foreach (NZCVlstSVariable1 ivVariable in Experiment.GetVariablesSelectedForMeasurementType(VariableType.NZEVariableTypeMorphologyMeasurement,
+                    foreach (NZCVlstSVariable1 ivVariable in Experiment.GetVariablesSelectedForMeasurementType(VariableType.NZEVariableTypeIndependent,
                          MeasurementType.NZEMeasurementTypeMorphology))
                     {
                         if (subject.HasVariableValue(ivVariable.ID))

@@ -5,13 +5,13 @@ using System.IO;
 using System.Windows.Forms;
 
 using Melbelor.ZAF.Base.Service;
-using Melbelor.ZAF.Base.Service.DataClasses_1;
+using Melbelor.ZAF.Base.Service.DataClasses;
 using Melbelor.ZAF.Base.UI;
-using Melbelor.ZAF.Morphology.Service.DataClasses_1;
+using Melbelor.ZAF.Morphology.Service.DataClasses;
 
 using Melbelor.ZAF.Text;
 using Melbelor.ZAF.VariableList.Service;
-using Melbelor.ZAF.VariableList.Service.DataClasses_1;
+using Melbelor.ZAF.VariableList.Service.DataClasses;
 
 
 
@@ -102,7 +102,7 @@ namespace Melbelor.ZAF.Morphology.UI
 
       AddTextBoxColumn( NZCTxtStrings.Subjects, m_strSubjectsColumnName, true, false );
 
-      foreach ( NZCVlstSVariable1 variable in Experiment.GetVariablesSelectedForMeasurementType( VariableType.Independent, MeasurementType.ImageAnalysis ) )
+      foreach ( NZCVlstSVariable1 variable in Experiment.GetVariablesSelectedForMeasurementType( VariableType.NZEVariableTypeIndependent, MeasurementType.NZEMeasurementTypeMorphology ) )
       {
         string strColumnName = variable.Name + "Column";
         m_lstIVColumnNames.Add( strColumnName );
@@ -182,22 +182,21 @@ namespace Melbelor.ZAF.Morphology.UI
     {
       switch ( e )
       {
-        case ApplicationEvent.AcquisitionStarted:
-        case ApplicationEvent.AcquisitionStopped:
+        case ApplicationEvent.NZEApplicationEventAcquisitionStarted:
+        case ApplicationEvent.NZEApplicationEventAcquisitionStopped:
           UpdateButtonStates();
           break;
 
-        case ApplicationEvent.ExperimentOpened:
-        case ApplicationEvent.ExperimentSaved:
-        case ApplicationEvent.DataCollectionStageStatusChanged:
-        case ApplicationEvent.MorphologyTrialAdded:
-        case ApplicationEvent.MorphologyTrialsRemoved:
-        case ApplicationEvent.MorphologyCalibrationProfilesReloaded:
-        case ApplicationEvent.MorphologyCalibrationFrameReloaded:
+        case ApplicationEvent.NZEApplicationEventExperimentOpened:
+        case ApplicationEvent.NZEApplicationEventExperimentSaved:
+        case ApplicationEvent.NZEApplicationEventDataCollectionStageStatusChanged:
+        case ApplicationEvent.NZEApplicationEventTrialAdded:
+        case ApplicationEvent.NZEApplicationEventTrialsRemoved:
+        case ApplicationEvent.NZEApplicationEventCalibrationFrameReloaded:
           FillGrid();
           break;
 
-        case ApplicationEvent.MorphologyArenaAdded:
+        case ApplicationEvent.NZEApplicationEventSubjectAdded:
           NZCBaseSEventHint<NZCBaseSSubjectBase1> subjectArenaHint = hint as NZCBaseSEventHint<NZCBaseSSubjectBase1>;
           if ( !( hint is NZCBaseSEventHint<NZCBaseSSubjectBase1> ) )
             throw new ArgumentException( "Invalid hint" );
@@ -207,7 +206,7 @@ namespace Melbelor.ZAF.Morphology.UI
             UpdateTrialValuesInGrid( trialArena );
           break;
 
-        case ApplicationEvent.MorphologyAnimalAdded:
+        case ApplicationEvent.NZEApplicationEventMeasurementAdded:
           NZCBaseSEventHint<NZCBaseSMeasurementBase1> animalHint = hint as NZCBaseSEventHint<NZCBaseSMeasurementBase1>;
           if ( !( hint is NZCBaseSEventHint<NZCBaseSMeasurementBase1> ) )
             throw new ArgumentException( "Invalid hint" );
@@ -217,11 +216,12 @@ namespace Melbelor.ZAF.Morphology.UI
             UpdateTrialValuesInGrid( trialAnimal );
           break;
 
-        case ApplicationEvent.ActiveTrialChanged:
+        case ApplicationEvent.NZEApplicationEventActiveTrialChanged:
           SetActiveTrialCheck();
           break;
 
-        case ApplicationEvent.MorphologyIVAModeChanged:
+        case ApplicationEvent.NZEApplicationEventCalibrationProfilesReloaded:
+        case ApplicationEvent.NZEApplicationEventIVAModeChanged:
           {
             IsFillingGrid = true;
             Grid.Rows.Clear();
@@ -294,7 +294,7 @@ namespace Melbelor.ZAF.Morphology.UI
       DataGridViewCell cellStatus = Grid.Rows[ iRow ].Cells[ m_strStatusColumnName ];
 
       ReadOnlyCollection< NZCVlstSVariable1 > animalVariables = 
-        Experiment.GetVariablesSelectedForMeasurementType(VariableType.Track, MeasurementType.ImageAnalysis);
+        Experiment.GetVariablesSelectedForMeasurementType(VariableType.NZEVariableTypeMorphologyMeasurement, MeasurementType.NZEMeasurementTypeMorphology);
 
       switch ( trial.GetAcquisitionStatus( animalVariables ) )
       {
@@ -369,7 +369,7 @@ namespace Melbelor.ZAF.Morphology.UI
       dlg.Multiselect = true;
       dlg.Filter = NZCTxtStrings.FilterImageFiles;
 
-      string strLastUsedImageFolder = base.Experiment.GetLastUsedMediaFolderForMeasurementType(MeasurementType.ImageAnalysis);
+      string strLastUsedImageFolder = base.Experiment.GetLastUsedMediaFolderForMeasurementType(MeasurementType.NZEMeasurementTypeMorphology);
       if ( ! string.IsNullOrEmpty( strLastUsedImageFolder ) && Directory.Exists( strLastUsedImageFolder ) )
       {
         dlg.InitialDirectory = strLastUsedImageFolder;
@@ -387,7 +387,7 @@ namespace Melbelor.ZAF.Morphology.UI
           {
             trialFirstAdded = trial;
 
-            Experiment.SetMeasurementTypeLastUsedMediaFolder( MeasurementType.ImageAnalysis, Path.GetDirectoryName( imageFile ) );
+            Experiment.SetMeasurementTypeLastUsedMediaFolder( MeasurementType.NZEMeasurementTypeMorphology, Path.GetDirectoryName( imageFile ) );
           }
         }
 
@@ -407,7 +407,7 @@ namespace Melbelor.ZAF.Morphology.UI
       dlg.Multiselect = false;
       dlg.Filter = NZCTxtStrings.FilterVideoFiles;
 
-      string strLastUsedMediaFolder = base.Experiment.GetLastUsedMediaFolderForMeasurementType( MeasurementType.ImageAnalysis );
+      string strLastUsedMediaFolder = base.Experiment.GetLastUsedMediaFolderForMeasurementType( MeasurementType.NZEMeasurementTypeMorphology );
       if ( ! string.IsNullOrEmpty( strLastUsedMediaFolder ) && Directory.Exists( strLastUsedMediaFolder ) )
       {
         dlg.InitialDirectory = strLastUsedMediaFolder;
@@ -417,7 +417,7 @@ namespace Melbelor.ZAF.Morphology.UI
       {
         string strVideoFile = dlg.FileName;
 
-        Experiment.SetMeasurementTypeLastUsedMediaFolder( MeasurementType.ImageAnalysis, Path.GetDirectoryName( dlg.FileName ) );
+        Experiment.SetMeasurementTypeLastUsedMediaFolder( MeasurementType.NZEMeasurementTypeMorphology, Path.GetDirectoryName( dlg.FileName ) );
 
         NZCMrphUIDlgAddImagesFromVideo dlgImagesFromVideo = new NZCMrphUIDlgAddImagesFromVideo( MainInterface, strVideoFile );
         dlgImagesFromVideo.ShowDialog();
@@ -545,6 +545,10 @@ namespace Melbelor.ZAF.Morphology.UI
               Grid.Rows[ e.RowIndex ].Cells[ e.ColumnIndex ].Style.BackColor = NZCBaseUIColors.GridReadOnlyCell;
             }
           }
+        }
+        else if ( Grid.Columns[ e.ColumnIndex ].Name == m_strDescriptionColumnName )
+        {
+          ( (NZCMrphSMorphologyTrial1)Grid.Rows[ e.RowIndex ].Tag ).Description = (string)Grid.Rows[ e.RowIndex ].Cells[ e.ColumnIndex ].Value ?? string.Empty;
         }
       }
     }
