@@ -57,7 +57,7 @@ namespace Melbelor.ZAF.Tests
         /// <summary>
         /// Answer the next modal window of this thread: fill it, then close it with the result (None: the fill closes it).
         /// </summary>
-        protected static void AnswerNextDialog(Action<Form> fill, DialogResult result)
+        protected static IDisposable AnswerNextDialog(Action<Form> fill, DialogResult result)
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -74,10 +74,12 @@ namespace Melbelor.ZAF.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         public void Dispose()
         {
+            Module.OnModuleClose();
             MainForm.Close();
             MainForm.Dispose();
             Directory.Delete(m_strFolder, true);
