@@ -19,7 +19,7 @@ namespace Melbelor.ZAF.Morphology.UI
 
         private readonly NZIBaseUIMainInterface m_mainInterface;
         private readonly string m_strVideoFile;
-        private readonly NumericUpDown m_nudTime = new NumericUpDown { Name = "nudTime", DecimalPlaces = 2, Maximum = 1000000, Increment = 0.5m };
+        private readonly TextBox m_txtTime = new TextBox { Text = "0" };
         private bool m_bFrameAdded;
 
         #endregion
@@ -30,7 +30,7 @@ namespace Melbelor.ZAF.Morphology.UI
         {
             m_mainInterface = mainInterface;
             m_strVideoFile = strVideoFile;
-            Text = NZCTxtStrings.AddImagesFromVideo + " - " + Path.GetFileName(strVideoFile);
+            Text = NZCTxtStrings.AddImagesFromVideo;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             ShowInTaskbar = false;
@@ -41,7 +41,8 @@ namespace Melbelor.ZAF.Morphology.UI
             Button btnClose = new Button { Text = NZCTxtStrings.Close, DialogResult = DialogResult.Cancel };
             btnAddFrame.Click += btnAddFrame_Click;
             FlowLayoutPanel panel = new FlowLayoutPanel { AutoSize = true, Padding = new Padding(10) };
-            panel.Controls.AddRange(new Control[] { new Label { Text = NZCTxtStrings.TimeInSeconds, AutoSize = true, Anchor = AnchorStyles.Left }, m_nudTime, btnAddFrame, btnClose });
+            panel.Controls.AddRange(new Control[] { new Label { Text = Path.GetFileName(strVideoFile), AutoSize = true, Anchor = AnchorStyles.Left },
+                new Label { Text = NZCTxtStrings.TimeInSeconds, AutoSize = true, Anchor = AnchorStyles.Left }, m_txtTime, btnAddFrame, btnClose });
             Controls.Add(panel);
             AcceptButton = btnAddFrame;
             CancelButton = btnClose;
@@ -92,9 +93,9 @@ namespace Melbelor.ZAF.Morphology.UI
 
         private void btnAddFrame_Click(object sender, EventArgs e)
         {
-            if (AddFrameAtTime((double)m_nudTime.Value) == null)
+            if (!double.TryParse(m_txtTime.Text, out double dSeconds) || AddFrameAtTime(dSeconds) == null)
             {
-                MessageBox.Show(this, string.Format(NZCTxtMessages.FormatNoFrameAtTime, m_nudTime.Value), NZCTxtStrings.ApplicationName,
+                MessageBox.Show(this, string.Format(NZCTxtMessages.FormatNoFrameAtTime, m_txtTime.Text), NZCTxtStrings.ApplicationName,
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
