@@ -255,9 +255,19 @@ namespace Melbelor.ZAF.Base.UI
             return NZCBaseSShapeBase.Distance(p, new PointF((float)(a.X + t * (b.X - a.X)), (float)(a.Y + t * (b.Y - a.Y))));
         }
 
+        /// <summary>
+        /// Whether the handlers of IsShapeVisible let the shape be drawn and picked.
+        /// </summary>
+        private bool IsShown(NZCBaseSShapeBase shape)
+        {
+            bool bVisible = true;
+            IsShapeVisible?.Invoke(shape, ref bVisible);
+            return bVisible;
+        }
+
         private NZCBaseSShapeBase FindShapeAt(Point location)
         {
-            foreach (NZCBaseSShapeBase shape in Enumerable.Reverse(m_shapes))
+            foreach (NZCBaseSShapeBase shape in Enumerable.Reverse(m_shapes).Where(IsShown))
             {
                 Point[] points = shape.ShapePoints.Select(ToScreen).ToArray();
                 double dDistance;
@@ -325,7 +335,7 @@ namespace Melbelor.ZAF.Base.UI
                     return;
                 }
 
-                foreach (NZCBaseSShapeBase shape in Enumerable.Reverse(m_shapes))
+                foreach (NZCBaseSShapeBase shape in Enumerable.Reverse(m_shapes).Where(IsShown))
                 {
                     int iPoint = shape.ShapePoints.FindIndex(p => NZCBaseSShapeBase.Distance(ToScreen(p), e.Location) <= m_iPickDistance);
                     if (iPoint >= 0)

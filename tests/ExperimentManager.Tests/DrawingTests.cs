@@ -105,6 +105,10 @@ namespace Melbelor.ZAF.Tests
             control.Surface_MouseDown(null, new MouseEventArgs(MouseButtons.Left, 2, 260, 90, 0));
             Assert.Equal(new[] { new Point(200, 10), new Point(260, 10), new Point(260, 90) }, created[1].ShapePoints);
             Assert.Equal(240, created[1].Length);
+
+            control.IsShapeVisible += (NZCBaseSShapeBase shape, ref bool bVisible) => bVisible = shape != created[1];
+            Drag(control, new Point(260, 90), new Point(300, 90));
+            Assert.Equal(new Point(260, 90), created[1].ShapePoints[2]);
         }
     }
 }

@@ -527,7 +527,7 @@ namespace Melbelor.ZAF.Morphology.UI
       {
         if ( Grid.Columns[ e.ColumnIndex ].Name == m_strCalibrationProfileColumnName )
         {
-          string calibrationprofile = Grid.CurrentCell.Value.ToString();
+          string calibrationprofile = Grid.Rows[ e.RowIndex ].Cells[ e.ColumnIndex ].Value.ToString();
           NZCMrphSMorphologyTrial1 trial = (NZCMrphSMorphologyTrial1)Grid.Rows[ e.RowIndex ].Tag;
           if ( string.Equals( calibrationprofile, NZCTxtStrings.NoCalibrationProfileSpecified ) )
           {
