@@ -410,9 +410,7 @@ namespace Melbelor.ZAF.Base.UI
 
             foreach (NZCBaseSShapeBase shape in m_shapeDrawn == null ? m_shapes : m_shapes.Concat(new[] { m_shapeDrawn }))
             {
-                bool bVisible = true;
-                IsShapeVisible?.Invoke(shape, ref bVisible);
-                if (!bVisible)
+                if (!IsShown(shape))
                 {
                     continue;
                 }
