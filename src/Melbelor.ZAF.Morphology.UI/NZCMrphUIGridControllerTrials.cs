@@ -197,23 +197,23 @@ namespace Melbelor.ZAF.Morphology.UI
           break;
 
         case ApplicationEvent.NZEApplicationEventSubjectAdded:
-          NZCBaseSEventHint<NZCBaseSSubjectBase1> subjectArenaHint = hint as NZCBaseSEventHint<NZCBaseSSubjectBase1>;
+          NZCBaseSEventHint<NZCBaseSSubjectBase1> subjectHint = hint as NZCBaseSEventHint<NZCBaseSSubjectBase1>;
           if ( !( hint is NZCBaseSEventHint<NZCBaseSSubjectBase1> ) )
             throw new ArgumentException( "Invalid hint" );
 
-          NZCMrphSMorphologyTrial1 trialArena = ( (NZCMrphSMorphologySubject1)subjectArenaHint.Data ).Trial;
-          if ( m_mapTrialToRowIndex.ContainsKey( trialArena ) )
-            UpdateTrialValuesInGrid( trialArena );
+          NZCMrphSMorphologyTrial1 trialOfSubject = ( (NZCMrphSMorphologySubject1)subjectHint.Data ).Trial;
+          if ( m_mapTrialToRowIndex.ContainsKey( trialOfSubject ) )
+            UpdateTrialValuesInGrid( trialOfSubject );
           break;
 
         case ApplicationEvent.NZEApplicationEventMeasurementAdded:
-          NZCBaseSEventHint<NZCBaseSMeasurementBase1> animalHint = hint as NZCBaseSEventHint<NZCBaseSMeasurementBase1>;
+          NZCBaseSEventHint<NZCBaseSMeasurementBase1> measurementHint = hint as NZCBaseSEventHint<NZCBaseSMeasurementBase1>;
           if ( !( hint is NZCBaseSEventHint<NZCBaseSMeasurementBase1> ) )
             throw new ArgumentException( "Invalid hint" );
 
-          NZCMrphSMorphologyTrial1 trialAnimal = ( (NZCMrphSMorphologyMeasurement1)animalHint.Data ).Subject.Trial;
-          if ( m_mapTrialToRowIndex.ContainsKey( trialAnimal ) )
-            UpdateTrialValuesInGrid( trialAnimal );
+          NZCMrphSMorphologyTrial1 trialOfMeasurement = ( (NZCMrphSMorphologyMeasurement1)measurementHint.Data ).Subject.Trial;
+          if ( m_mapTrialToRowIndex.ContainsKey( trialOfMeasurement ) )
+            UpdateTrialValuesInGrid( trialOfMeasurement );
           break;
 
         case ApplicationEvent.NZEApplicationEventActiveTrialChanged:
@@ -293,10 +293,10 @@ namespace Melbelor.ZAF.Morphology.UI
 
       DataGridViewCell cellStatus = Grid.Rows[ iRow ].Cells[ m_strStatusColumnName ];
 
-      ReadOnlyCollection< NZCVlstSVariable1 > animalVariables = 
+      ReadOnlyCollection< NZCVlstSVariable1 > measurementVariables = 
         Experiment.GetVariablesSelectedForMeasurementType(VariableType.NZEVariableTypeMorphologyMeasurement, MeasurementType.NZEMeasurementTypeMorphology);
 
-      switch ( trial.GetAcquisitionStatus( animalVariables ) )
+      switch ( trial.GetAcquisitionStatus( measurementVariables ) )
       {
         case AcquisitionStatus.Unknown:
           cellStatus.Value = NZCTxtStrings.MissingValue;
