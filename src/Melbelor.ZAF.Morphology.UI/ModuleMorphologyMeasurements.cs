@@ -348,16 +348,16 @@ namespace Melbelor.ZAF.Morphology.UI
             btnNextTrial.Enabled = Experiment.IsThereANextTrialForMeasurementType(MeasurementType.NZEMeasurementTypeMorphology);
         }
 
-        private void OnUpdateVideoLocation()
+        private void OnUpdateImageLocation()
         {
-            FolderBrowserDialog videoLocationDialog = new FolderBrowserDialog();
+            FolderBrowserDialog imageLocationDialog = new FolderBrowserDialog();
 
-            videoLocationDialog.Description = NZCTxtMessages.SelectMissingMorphologyImagesFolder;
-            videoLocationDialog.ShowNewFolderButton = false;
+            imageLocationDialog.Description = NZCTxtMessages.SelectMissingMorphologyImagesFolder;
+            imageLocationDialog.ShowNewFolderButton = false;
 
-            if (videoLocationDialog.ShowDialog() == DialogResult.OK)
+            if (imageLocationDialog.ShowDialog() == DialogResult.OK)
             {
-                Experiment.UpdateMediaLocationForMeasurementType(MeasurementType.NZEMeasurementTypeMorphology, videoLocationDialog.SelectedPath);
+                Experiment.UpdateMediaLocationForMeasurementType(MeasurementType.NZEMeasurementTypeMorphology, imageLocationDialog.SelectedPath);
             }
         }
 
@@ -641,7 +641,7 @@ namespace Melbelor.ZAF.Morphology.UI
 
         private void btnUpdateImageLocation_Click(object sender, EventArgs e)
         {            
-            OnUpdateVideoLocation();
+            OnUpdateImageLocation();
         }
     }
 }
