@@ -415,11 +415,9 @@ namespace Melbelor.ZAF.Morphology.UI
 
       if ( dlg.ShowDialog() == DialogResult.OK )
       {
-        string strVideoFile = dlg.FileName;
-
         Experiment.SetMeasurementTypeLastUsedMediaFolder( MeasurementType.NZEMeasurementTypeMorphology, Path.GetDirectoryName( dlg.FileName ) );
 
-        NZCMrphUIDlgAddImagesFromVideo dlgImagesFromVideo = new NZCMrphUIDlgAddImagesFromVideo( MainInterface, strVideoFile );
+        NZCMrphUIDlgAddImagesFromVideo dlgImagesFromVideo = new NZCMrphUIDlgAddImagesFromVideo( MainInterface, dlg.FileName );
         dlgImagesFromVideo.ShowDialog();
       }
     }
