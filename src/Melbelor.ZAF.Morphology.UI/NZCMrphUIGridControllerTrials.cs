@@ -457,7 +457,7 @@ namespace Melbelor.ZAF.Morphology.UI
       {
         foreach ( NZCMrphSMorphologyCalibrationProfile1 calProfile in Experiment.MorphologyCalibrationProfiles )
         {
-          comboBoxColumn.Items.AddRange( calProfile.Name );
+          comboBoxColumn.Items.Add( calProfile.Name );
         }
         comboBoxColumn.Items.Add( NZCTxtStrings.NoCalibrationProfileSpecified );
       }
